@@ -1,0 +1,38 @@
+using System.Windows;
+using System.Windows.Controls;
+using FennoLin.Utils;
+
+namespace EvlaNex.Views
+{
+    /// <summary>
+    /// Interaction logic for SubscriptionExpiredPopupView.xaml
+    /// </summary>
+    public partial class SubscriptionExpiredPopupView : Window
+    {
+        /// <summary>
+        /// This pop-up has no timer and stays open until the button closes it.
+        /// </summary>
+        public SubscriptionExpiredPopupView()
+        {
+            InitializeComponent();
+            this.Loaded += SubscriptionExpiredPopupView_Loaded;
+
+        }
+
+        
+
+        /// <summary>
+        /// Positioning waits for Loaded, when the window has its size, so the bottom right corner
+        /// is computed from its real width and height.
+        /// </summary>
+        private void SubscriptionExpiredPopupView_Loaded(object sender, RoutedEventArgs e)
+        {
+             WindowExtensions.SetPositionToDesktopBottomRightCorner(this);
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
+        }
+    }
+}
