@@ -1,0 +1,10 @@
+namespace Services.Definitions
+{
+    /// <summary>
+    /// How a file is removed. Normal is a plain delete.
+    /// </summary>
+    public enum ShredType
+    {
+        Normal
+    }
+}
