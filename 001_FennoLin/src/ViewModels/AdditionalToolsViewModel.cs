@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows.Input;
 using Prism.Commands;
 using FennoLin.Interfaces;
-using FennoLin.Services.Interfaces.AdvancedTools;
+using Services.Interfaces.AdvancedTools;
 
 namespace FennoLin.ViewModels
 {

@@ -4,8 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using Prism.Commands;
 using Prism.Mvvm;
-using Prism.Regions;
-using FennoLin.Services.Interfaces.AdvancedTools;
+using Services.Interfaces.AdvancedTools;
 
 namespace FennoLin.ViewModels
 {

@@ -1,9 +1,9 @@
 using System.ComponentModel;
 using Autofac;
-using FennoLin.Services.Definitions;
-using FennoLin.Services.Models;
-using FennoLin.Services.Models.Antispyware;
-using FennoLin.Services.Utils;
+using Services.Definitions;
+using Services.Models;
+using Services.Models.Antispyware;
+using Services.Utils;
 
 namespace FennoLin.ViewModels
 {

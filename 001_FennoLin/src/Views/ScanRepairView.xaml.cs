@@ -30,9 +30,9 @@ namespace FennoLin.Views
             }
 
            
-            // This check also tests index 0 and runs after the scan block, so one click can run
-            // both commands.
-            if (itemIndex == 0)
+            // A click on the second (detect) step selects the errors tab once the detect step is
+            // enabled.
+            if (itemIndex == 1)
             {
                 var dataContext = DataContext as ScanRepairViewModel;
                 if (dataContext.IsDetectTabEnabled && dataContext.SelectMainUIErrorTab.CanExecute(null))
