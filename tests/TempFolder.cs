@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The tests share the registry's values: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
