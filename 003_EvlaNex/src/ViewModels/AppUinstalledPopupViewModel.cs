@@ -16,7 +16,6 @@ using Services.Interfaces;
 using Services.Interfaces.Antispyware;
 using Services.Interfaces.Uninstaller;
 using Services.Models;
-using Services.Properties;
 using Services.Reporsitories.Interfaces;
 using Services.Utils;
 using SharpRaven.Data;

@@ -9,7 +9,6 @@ using Services.Infrastructure;
 using Services.Interfaces.Antispyware;
 using Services.Interfaces.Uninstaller;
 using Services.Models;
-using Services.Properties;
 using FennoLin.Utils;
 
 namespace EvlaNex.ViewModels
