@@ -21,6 +21,7 @@ namespace FennoLin
 
             var mainWindow = new MainWindow(container.Resolve<ScanRepairViewModel>(), container.Resolve<StartupOptimizerViewModel>(), container.Resolve<Navigator>());
             MainWindow = mainWindow;
+            container.Resolve<Navigator>().NavigateTo<AdvancedToolsViewModel>();
 
             var popupIndex = Array.IndexOf(e.Args, "--popup");
             var startScan = Array.IndexOf(e.Args, "/startscan") >= 0;
