@@ -61,7 +61,8 @@ namespace Tests
                     service.RemoveFileOnNextBoot(second);
 
                     var pending = (string[])Registry.GetValue(keyName, valueName, null);
-                    Assert.Equal(earlier.Concat(new[] { @"\??\" + first, "", @"\??\" + second, "" }), pending.Skip(pending.Length - 6));
+                    // Mono's file registry reads a REG_MULTI_SZ's empty strings back as null once reloaded; Windows never does.
+                    Assert.Equal(earlier.Concat(new[] { @"\??\" + first, "", @"\??\" + second, "" }), pending.Skip(pending.Length - 6).Select(line => line ?? ""));
                 }
             }
             finally
