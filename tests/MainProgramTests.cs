@@ -151,6 +151,18 @@ namespace Tests
             Assert.Equal(1UL, results.TrackingCookies);
             Assert.Equal(browserBefore + 15, RegistryUtils.GetRegistryKeyValue<ulong>("AllTimeBrowserFileSizeFound", true));
             Assert.Equal(cookiesBefore + 1, RegistryUtils.GetRegistryKeyValue<int>("AllTimeTrackingCookiesCountFound", true));
+
+            // A total past 4 GiB, as the store keeps it after large scans, loads in a new view model.
+            var windowsBefore = RegistryUtils.GetRegistryKeyValue<ulong>("AllTimeWindowsFileSizeFound", true);
+            RegistryUtils.IncrementAllTimeScanStatValue("AllTimeWindowsFileSizeFound", 5000000000UL);
+            try
+            {
+                Assert.Equal(windowsBefore + 5000000000UL, new ScanResultsViewModel().AllTimeWindowsFileSizeFound);
+            }
+            finally
+            {
+                Registry.SetValue(@"HKEY_CURRENT_USER\Software\" + Constants.FennoLinAppName, "AllTimeWindowsFileSizeFound", (long)windowsBefore, RegistryValueKind.QWord);
+            }
         }
 
         [Fact]

@@ -34,9 +34,9 @@ namespace FennoLin.ViewModels
             // The all-time totals are read once here. OnError writes increments only to the
             // registry, so these properties keep their startup values for the life of this
             // instance.
-            AllTimeApplicationFileSizeFound = RegistryUtils.GetRegistryKeyValue<uint>(allTimeAppFilesRegistryKey, true);
-            AllTimeWindowsFileSizeFound = RegistryUtils.GetRegistryKeyValue<uint>(allTimeWindowsFilesRegistryKey, true);
-            AllTimeBrowserFileSizeFound = RegistryUtils.GetRegistryKeyValue<uint>(allTimeBrowserFilesRegistryKey, true);
+            AllTimeApplicationFileSizeFound = RegistryUtils.GetRegistryKeyValue<ulong>(allTimeAppFilesRegistryKey, true);
+            AllTimeWindowsFileSizeFound = RegistryUtils.GetRegistryKeyValue<ulong>(allTimeWindowsFilesRegistryKey, true);
+            AllTimeBrowserFileSizeFound = RegistryUtils.GetRegistryKeyValue<ulong>(allTimeBrowserFilesRegistryKey, true);
             AllTimeTrackingCookiesCountFound = RegistryUtils.GetRegistryKeyValue<int>(allTimeTrackingCookiesCountRegistryKey, true);
             AllTimeSpywareCountFound = RegistryUtils.GetRegistryKeyValue<int>(allTimeSpywareCountRegistryKey, true);
 
