@@ -56,6 +56,19 @@ namespace Tests
                 viewModel.SelectedLines.Add(viewModel.Lines[2]);
                 viewModel.DeleteLinesCommand.Execute();
                 Assert.Equal(new[] { " comment", "#127.0.0.1 localhost" }, viewModel.Lines.Select(l => l.Content));
+
+                // Lines apart from each other: only the selected ones change.
+                File.WriteAllLines(hosts, new[] { "a.example", "b.example", "c.example", "d.example" });
+                viewModel = new HostsFileManagerViewModel(new HostsFileToolsService(hosts));
+                viewModel.SelectedLines.Add(viewModel.Lines[2]);
+                viewModel.SelectedLines.Add(viewModel.Lines[0]);
+                viewModel.ToggleLinesCommand.Execute();
+                Assert.Equal(new[] { "#a.example", "b.example", "#c.example", "d.example" }, File.ReadAllLines(hosts));
+                viewModel.SelectedLines.Clear();
+                viewModel.SelectedLines.Add(viewModel.Lines[1]);
+                viewModel.SelectedLines.Add(viewModel.Lines[3]);
+                viewModel.DeleteLinesCommand.Execute();
+                Assert.Equal(new[] { "#a.example", "#c.example" }, File.ReadAllLines(hosts));
             }
         }
 

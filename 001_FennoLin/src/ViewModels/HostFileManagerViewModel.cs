@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -79,8 +80,8 @@ namespace FennoLin.ViewModels
             SelectedLines.CollectionChanged += SelectedLines_CollectionChanged;
 
             NavigateBackCommand = this.CreateNavigationCommand<AdvancedToolsViewModel>();
-            // Both commands need a non-empty selection, which also keeps First() in DeleteLines
-            // and ToggleLines from throwing on an empty sequence.
+            // Both commands need a non-empty selection, which also gives DeleteLines and
+            // ToggleLines at least one run of lines, and so the lines to rebuild the list from.
             DeleteLinesCommand = new DelegateCommand(DeleteLines, () => SelectedLines.Count > 0 && HostsFileExists);
             ToggleLinesCommand = new DelegateCommand(ToggleLines, () => SelectedLines.Count > 0 && HostsFileExists);
             SelectAllCommand = new DelegateCommand(SelectAll, () => HostsFileExists);
@@ -144,15 +145,16 @@ namespace FennoLin.ViewModels
         /// </summary>
         private void ToggleLines()
         {
-            int fromIndex = SelectedLines.OrderBy(sl => sl.Index).First().Index;
-            int count = SelectedLines.Count();
+            var ranges = GetSelectedRanges();
 
             // Clear existing entries
             Lines.Clear();
 
-            // The service returns the file's lines after the change, and the list is rebuilt from
-            // them with indexes renumbered from 0.
-            Lines.AddRange(CreateHostsFileLineList(_hostsFileToolsService.ToggleLines(fromIndex, count)));
+            // The service returns the file's lines after each change, and the list is rebuilt from
+            // the last of them with indexes renumbered from 0.
+            IList<string> lines = null;
+            foreach (var range in ranges) lines = _hostsFileToolsService.ToggleLines(range.Item1, range.Item2);
+            Lines.AddRange(CreateHostsFileLineList(lines));
         }
 
         /// <summary>
@@ -160,15 +162,28 @@ namespace FennoLin.ViewModels
         /// </summary>
         private void DeleteLines()
         {
-            int fromIndex = SelectedLines.OrderBy(sl => sl.Index).First().Index;
-            int count = SelectedLines.Count();
+            var ranges = GetSelectedRanges();
 
             // Clear existing entries
             Lines.Clear();
 
             // As with toggling, the list is rebuilt from the lines the service returns after
             // deleting, renumbered from 0.
-            Lines.AddRange(CreateHostsFileLineList(_hostsFileToolsService.DeleteLines(fromIndex, count)));
+            IList<string> lines = null;
+            foreach (var range in ranges) lines = _hostsFileToolsService.DeleteLines(range.Item1, range.Item2);
+            Lines.AddRange(CreateHostsFileLineList(lines));
+        }
+
+        /// <summary>
+        /// The selected lines as runs of adjacent indexes (first index, count), the last run first,
+        /// so that deleting a run leaves the indexes of the runs before it as they were.
+        /// </summary>
+        private List<Tuple<int, int>> GetSelectedRanges()
+        {
+            return SelectedLines.Select(sl => sl.Index).OrderByDescending(i => i)
+                .Select((index, position) => new { index, position })
+                .GroupBy(x => x.index + x.position, x => x.index)
+                .Select(run => Tuple.Create(run.Last(), run.Count())).ToList();
         }
 
         /// <summary>
