@@ -45,10 +45,10 @@ namespace Services.Definitions
         public static readonly string OneTimeOffer25 = "https://vendor.example/vip-one-time-discount.php";
         public static readonly string OneTimeOffer50 = "https://vendor.example/50-offer.php";
         /// <summary>
-        /// Currently the same host and folder as REG_URL_BASE. The update file name below is
-        /// appended to it, giving ".../fennolin/updates.ini".
+        /// Currently the same host and folder as REG_URL_BASE, over HTTPS. The update file name
+        /// below is appended to it, giving ".../fennolin/updates.ini".
         /// </summary>
-        public const string UPDATE_CHECK_URL_BASE = "http://registration.product.example/fennolin/";
+        public const string UPDATE_CHECK_URL_BASE = "https://registration.product.example/fennolin/";
         public const string UPDATE_CHECK_FILE = "updates.ini";
 
         public static readonly string FENNOLIN_URL = "https://vendor.example/";
@@ -84,7 +84,7 @@ namespace Services.Definitions
         /// appended directly. The "updates/v2/..." entries have no leading slash and need a
         /// separator added when they are joined.
         /// </summary>
-        public static readonly string FENNOLIN_API = "http://api.product.example";
+        public static readonly string FENNOLIN_API = "https://api.product.example";
         public static readonly string FENNOLIN_API_RESOURCE = "/optimizer/v1/data";
         public static readonly string FENNOLIN_API_RESOURCE_COOKIE = "/optimizer/v1/cookie";
         public static readonly string FENNOLIN_API_SYS_REPORT = "/fennolin/system-report.php";
