@@ -64,7 +64,7 @@ namespace EvlaNex.ViewModels
 
                 UninstalledApp = JsonConvert.DeserializeObject<UninstalledAppVM>(decodedJsonString);
                 // A null FilesLeft throws here and lands in the same shutdown path as bad input.
-                HasLeftovers = UninstalledApp.FilesLeft.Count > 0;
+                HasLeftovers = UninstalledApp.FilesLeft.Count > 0 || UninstalledApp.RegKeysLeft?.Count > 0;
                 File.Delete(tempFilePath);
             }
 
@@ -187,7 +187,7 @@ namespace EvlaNex.ViewModels
                 {
                     // An entry holding the separator means a registry value, key first and value
                     // name second. Entries that do not split into exactly two parts are skipped
-                    // but still counted.
+                    // and not counted.
                     if (regKey.Contains("|&*%|"))
                     {
                         var keyAndValue = regKey.Split(new[] { "|&*%|" }, StringSplitOptions.RemoveEmptyEntries);
@@ -197,6 +197,10 @@ namespace EvlaNex.ViewModels
                             var name = keyAndValue[1];
 
                             registryRepair.DeleteRegistryValue(key, name);
+                        }
+                        else
+                        {
+                            continue;
                         }
                     }
                     else
@@ -237,8 +241,8 @@ namespace EvlaNex.ViewModels
         }
 
         /// <summary>
-        /// HasLeftovers reflects only files, so an app with registry leftovers but no files goes to
-        /// the scan instead of the clean.
+        /// HasLeftovers reflects files and registry entries, so only an app that left neither goes
+        /// to the scan instead of the clean.
         /// </summary>
         private void Complete()
         {

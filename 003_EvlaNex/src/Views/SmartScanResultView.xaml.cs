@@ -41,13 +41,14 @@ namespace EvlaNex.Views
 
         /// <summary>
         /// Each leave starts its own 10-second wait; several quick leave and enter cycles can queue
-        /// several Begin calls, and a later one can restart the fade even if the pointer came back.
+        /// several Begin calls, and each starts the fade only if the pointer is not back over the
+        /// window.
         /// </summary>
         private async void OnMouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
             //restart counter
             await Task.Delay(10000);
-            storyboard.Begin();
+            if (!IsMouseOver) storyboard.Begin();
         }
 
         private void OnMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
@@ -60,7 +61,7 @@ namespace EvlaNex.Views
         {
             FennoLin.Utils.WindowExtensions.SetPositionToDesktopBottomRightCorner(this);
             await Task.Delay(10000);
-            storyboard.Begin();
+            if (!IsMouseOver) storyboard.Begin();
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {
