@@ -100,6 +100,12 @@ namespace Tests
                 viewModel.DeleteServiceCommand.Execute(null);
                 Assert.Null(Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + service));
                 Assert.Equal(new[] { "File was scheduled to be removed on the next boot", "Internet Explorer home page set" }, Dialogs.Alerts);
+
+                // A service that is not there (a mistyped name): the user is told, and the name stays.
+                viewModel.ServiceNameToDelete = service;
+                viewModel.DeleteServiceCommand.Execute(null);
+                Assert.Equal(service, viewModel.ServiceNameToDelete);
+                Assert.Equal(3, Dialogs.Alerts.Count);
             }
             finally
             {

@@ -148,9 +148,16 @@ namespace FennoLin.ViewModels
         private void DeleteService()
         {
             // No confirmation is asked. The name is cleared only if the call returns, and that
-            // disables the command until a new name is entered.
-            _systemToolsService.DeleteService(ServiceNameToDelete);
-            ServiceNameToDelete = null;
+            // disables the command until a new name is entered; a name with no service is told.
+            try
+            {
+                _systemToolsService.DeleteService(ServiceNameToDelete);
+                ServiceNameToDelete = null;
+            }
+            catch (System.ArgumentException ex)
+            {
+                _interactionService.ShowAlertAsync(ex.Message, "Error");
+            }
         }
 
         /// <summary>
