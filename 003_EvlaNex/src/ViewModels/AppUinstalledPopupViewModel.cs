@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -181,7 +182,7 @@ namespace EvlaNex.ViewModels
             }
 
             var registryRepair = new RegistryRepairUtils(_logger);
-            foreach (var regKey in UninstalledApp.RegKeysLeft)
+            foreach (var regKey in UninstalledApp.RegKeysLeft ?? new List<string>())
             {
                 try
                 {
