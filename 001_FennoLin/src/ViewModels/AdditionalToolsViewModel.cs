@@ -148,7 +148,8 @@ namespace FennoLin.ViewModels
         private void DeleteService()
         {
             // No confirmation is asked. The name is cleared only if the call returns, and that
-            // disables the command until a new name is entered; a name with no service is told.
+            // disables the command until a new name is entered. A name with no such service is
+            // kept, and an alert tells the user why.
             try
             {
                 _systemToolsService.DeleteService(ServiceNameToDelete);
