@@ -60,7 +60,7 @@ namespace Tests
                 File.WriteAllBytes(big1, new byte[2 * 1024 * 1024]);
                 File.Copy(big1, Path.Combine(temp.Path, "big2.bin"));
 
-                var above = Groups(await Scan(new DuplicateScanOptions { MatchHash = true, IgnoreName = true, IgnoreAbove = true, IgnoreAboceMB = 1 },
+                var above = Groups(await Scan(new DuplicateScanOptions { MatchHash = true, IgnoreName = true, IgnoreAbove = true, IgnoreAboveMB = 1 },
                     CancellationToken.None, temp.Path));
                 var below = Groups(await Scan(new DuplicateScanOptions { MatchHash = true, IgnoreName = true, IgnoreBelow = true, IgnoreBelowMB = 1 },
                     CancellationToken.None, temp.Path));

@@ -98,7 +98,7 @@ namespace Services.DuplicateFileScan
         {
             if (options.IgnoreBelow && size < options.IgnoreBelowMB * BytesPerMB)
                 return false;
-            return !(options.IgnoreAbove && size > options.IgnoreAboceMB * BytesPerMB);
+            return !(options.IgnoreAbove && size > options.IgnoreAboveMB * BytesPerMB);
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Services.DuplicateFileScan
     {
         public bool IgnoreAbove { get; set; }
         public bool IgnoreBelow { get; set; }
-        public int IgnoreAboceMB { get; set; }
+        public int IgnoreAboveMB { get; set; }
         public int IgnoreBelowMB { get; set; }
         public bool MatchHash { get; set; }
         public bool MatchSize { get; set; }

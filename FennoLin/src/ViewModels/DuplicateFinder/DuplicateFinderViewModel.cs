@@ -93,7 +93,7 @@ namespace FennoLin.ViewModels.DuplicateFinder
             _duplicateFiles = new ObservableCollection<DuplicateFileVM>();
             _duplicateFilesToRemove = new ObservableCollection<DuplicateFileVM>();
             // Wires the Clean command's availability to the copies list.
-            _duplicateFilesToRemove.CollectionChanged += SelectedDuplicateFiles_CollectionChanged;
+            _duplicateFilesToRemove.CollectionChanged += DuplicateFilesToRemove_CollectionChanged;
 
             _duplicateFileScanService = duplicateFileScanService;
             _duplicateFileScanService.DuplicateFileScanProgressUpdated += DuplicateFileScanProgressUpdated;
@@ -440,7 +440,7 @@ namespace FennoLin.ViewModels.DuplicateFinder
             set { SetProperty(ref _selectedDuplicateFilesToRemove, value); }
         }
 
-        private string _currentPgressItem;
+        private string _currentProgressItem;
         /// <summary>
         /// Current item being processed ...
         /// </summary>
@@ -448,15 +448,15 @@ namespace FennoLin.ViewModels.DuplicateFinder
         {
             get
             {
-                return _currentPgressItem;
+                return _currentProgressItem;
             }
             set
             {
-                SetProperty(ref _currentPgressItem, value);
+                SetProperty(ref _currentProgressItem, value);
             }
         }
 
-        private string _currentPgressSubItem;
+        private string _currentProgressSubItem;
         /// <summary>
         /// Current sub item being processed ...
         /// </summary>
@@ -464,15 +464,15 @@ namespace FennoLin.ViewModels.DuplicateFinder
         {
             get
             {
-                return _currentPgressSubItem;
+                return _currentProgressSubItem;
             }
             set
             {
-                SetProperty(ref _currentPgressSubItem, value);
+                SetProperty(ref _currentProgressSubItem, value);
             }
         }
 
-        private string _currentPgressSubItemFileName;
+        private string _currentProgressSubItemFileName;
         /// <summary>
         /// Current sub item file name being processed ...
         /// </summary>
@@ -480,11 +480,11 @@ namespace FennoLin.ViewModels.DuplicateFinder
         {
             get
             {
-                return _currentPgressSubItemFileName;
+                return _currentProgressSubItemFileName;
             }
             set
             {
-                SetProperty(ref _currentPgressSubItemFileName, value);
+                SetProperty(ref _currentProgressSubItemFileName, value);
             }
         }
 
@@ -609,7 +609,7 @@ namespace FennoLin.ViewModels.DuplicateFinder
             // including folders forced on by a selected root.
             await _duplicateFileScanService.Scan(Drives.Where(d => d.IsSelected).Select(d => d.DisplayName).ToList(), 
                 new DuplicateScanOptions() { 
-                    IgnoreAbove = ApplyMaxIgnore, IgnoreBelow = ApplyMinIgnore, IgnoreAboceMB = MaxIgnoreMBs, 
+                    IgnoreAbove = ApplyMaxIgnore, IgnoreBelow = ApplyMinIgnore, IgnoreAboveMB = MaxIgnoreMBs, 
                     IgnoreBelowMB = MinIgnoreMBs, MatchHash = MatchHash, IgnoreName = IgnoreName, MatchSize = MatchSize
                 }, _ctsScan.Token);
 
@@ -790,11 +790,11 @@ namespace FennoLin.ViewModels.DuplicateFinder
         {
             get
             {
-                return _driveSelectedCommand ?? (_driveSelectedCommand = new DelegateCommand<DriveDuplicateVM>(ExecuteriveSelectedCommand, CanExecuteriveSelectedCommand));
+                return _driveSelectedCommand ?? (_driveSelectedCommand = new DelegateCommand<DriveDuplicateVM>(ExecuteDriveSelectedCommand, CanExecuteDriveSelectedCommand));
             }
         }
 
-        async void ExecuteriveSelectedCommand(DriveDuplicateVM drive)
+        async void ExecuteDriveSelectedCommand(DriveDuplicateVM drive)
         {
             if (_startDuplicateScanCommand != null)
                 _startDuplicateScanCommand.RaiseCanExecuteChanged();
@@ -823,7 +823,7 @@ namespace FennoLin.ViewModels.DuplicateFinder
                 }
             }
         }
-        bool CanExecuteriveSelectedCommand(DriveDuplicateVM drive)
+        bool CanExecuteDriveSelectedCommand(DriveDuplicateVM drive)
         {
             return true;
         }
@@ -1051,17 +1051,17 @@ namespace FennoLin.ViewModels.DuplicateFinder
             else return SelectedDuplicateFilesToRemove.Count == 1;
         }
 
-        private DelegateCommand<string> _fileSelecitonChanged;
-        public DelegateCommand<string> FileSelecitonChanged
+        private DelegateCommand<string> _fileSelectionChanged;
+        public DelegateCommand<string> FileSelectionChanged
         {
             get
             {
-                return _fileSelecitonChanged ?? (_fileSelecitonChanged = new DelegateCommand<string>(ExecuteFileSelecitonChanged));
+                return _fileSelectionChanged ?? (_fileSelectionChanged = new DelegateCommand<string>(ExecuteFileSelectionChanged));
             }
         }
-        void ExecuteFileSelecitonChanged(string button)
+        void ExecuteFileSelectionChanged(string list)
         {
-            if (button == "originals")
+            if (list == "originals")
             {
                 if (SelectedDuplicateFiles.Count == 1)
                 {
@@ -1172,7 +1172,7 @@ namespace FennoLin.ViewModels.DuplicateFinder
         /// Attached only to DuplicateFilesToRemove, so the Clean command's availability follows the
         /// count of the copies list.
         /// </summary>
-        private void SelectedDuplicateFiles_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void DuplicateFilesToRemove_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (_startDuplicateCleanCommand != null)
                 _startDuplicateCleanCommand.RaiseCanExecuteChanged();

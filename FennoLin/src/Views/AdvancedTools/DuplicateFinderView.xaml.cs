@@ -43,7 +43,7 @@ namespace FennoLin.Views.AdvancedTools
             var viewModel = DataContext as DuplicateFinderViewModel;
             if (viewModel != null && !ListSelection.IsSyncing(listBox))
             {
-                viewModel.FileSelecitonChanged.Execute(list);
+                viewModel.FileSelectionChanged.Execute(list);
             }
         }
     }
