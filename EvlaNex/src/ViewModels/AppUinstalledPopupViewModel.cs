@@ -8,9 +8,7 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using Prism.Commands;
 using Prism.Mvvm;
-using 
-
-Services;
+using Services;
 using Services.Definitions;
 using Services.Infrastructure;
 using Services.Interfaces;
@@ -38,7 +36,7 @@ namespace EvlaNex.ViewModels
         private bool isActive;
 
         private ILog _logger;
-        private IFileSpywareFixer _fileSpywareFixe;
+        private IFileSpywareFixer _fileSpywareFixer;
 
         private IApplicationSettings _applicationSetting;
         private IUninstallerService _uninstallerService;
@@ -51,7 +49,7 @@ namespace EvlaNex.ViewModels
 
             _logger = logger;
             _applicationSetting = applicationSetting;
-            _fileSpywareFixe = fileSpywareFixer;
+            _fileSpywareFixer = fileSpywareFixer;
             _cleanHistroyRepository = cleanHistroyRepository;
 
             // The leftovers file holds Base64 of UTF-8 JSON for UninstalledAppVM. It is deleted
@@ -156,12 +154,9 @@ namespace EvlaNex.ViewModels
         /// </summary>
         private void StartClean()
         {
-            var me = Application.Current.MainWindow;
-            me.Close();
+            Application.Current.MainWindow.Close();
 
-            var logRepo = _cleanHistroyRepository;
-
-            var fileErrorRepairUtils = new FileErrorRepairUtils(_logger, null, logRepo);
+            var fileErrorRepairUtils = new FileErrorRepairUtils(_logger, null, _cleanHistroyRepository);
             int leftoversCount = 0;
             // Each file is tried on its own, so one failure is reported and the rest still run;
             // leftoversCount counts only the items that did not throw.

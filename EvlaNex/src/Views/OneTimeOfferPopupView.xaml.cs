@@ -14,7 +14,7 @@ namespace EvlaNex.Views
         public OneTimeOfferPopupView()
         {
             InitializeComponent();
-            this.Loaded += SubscriptionExpiredPopupView_Loaded;
+            this.Loaded += OneTimeOfferPopupView_Loaded;
 
         }
 
@@ -24,7 +24,7 @@ namespace EvlaNex.Views
         /// Positioning waits for Loaded, when the window has its size, so the bottom right corner
         /// is computed from its real width and height.
         /// </summary>
-        private void SubscriptionExpiredPopupView_Loaded(object sender, RoutedEventArgs e)
+        private void OneTimeOfferPopupView_Loaded(object sender, RoutedEventArgs e)
         {
              WindowExtensions.SetPositionToDesktopBottomRightCorner(this);
         }
