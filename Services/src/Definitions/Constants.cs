@@ -40,8 +40,8 @@ namespace Services.Definitions
         public static readonly string BuyUninstallerPopup = "https://vendor.example/automate-uninstaller";
         public static readonly string BuyNowUrlFree_Offer = "https://vendor.example/results-offer.php";
         public static readonly string BuyNowNoStatsUrl = "https://vendor.example/activate-fennolin.php";
-        public static readonly string RenewSubcriptionWithStatsUrl = "https://vendor.example/renew-subscription.php";
-        public static readonly string RenewSubcriptionNoStatsUrl = "https://vendor.example/renew-fennolin.php";
+        public static readonly string RenewSubscriptionWithStatsUrl = "https://vendor.example/renew-subscription.php";
+        public static readonly string RenewSubscriptionNoStatsUrl = "https://vendor.example/renew-fennolin.php";
         public static readonly string OneTimeOffer25 = "https://vendor.example/vip-one-time-discount.php";
         public static readonly string OneTimeOffer50 = "https://vendor.example/50-offer.php";
         /// <summary>
@@ -57,8 +57,8 @@ namespace Services.Definitions
         public static readonly string LINKEDIN_URL = "http://www.linkedin.com/company/fennolin";
 
         public static readonly string TERMS_URL = "https://vendor.example/terms.php";
-        public static readonly string PRIVICY_URL = "https://vendor.example/privacy.php";
-        public static readonly string UNINSATALL_URL = "https://support.product.example/en/collections/2425490-uninstall-fennolin";
+        public static readonly string PRIVACY_URL = "https://vendor.example/privacy.php";
+        public static readonly string UNINSTALL_URL = "https://support.product.example/en/collections/2425490-uninstall-fennolin";
         public static readonly string LICENSE_URL = "https://vendor.example/eula.php";
         public static readonly string ACTIVATE_URL = "https://vendor.example/activate-fennolin?src=about";
         public static readonly string UPGRADE_URL = "https://vendor.example/update";
@@ -108,8 +108,8 @@ namespace Services.Definitions
         /// </summary>
         public static bool APP_IDLE = true;
 
-        public static readonly string FennoLinGotToWebsiteForKey = "Please go to www.product.example to get your activation key";
-        public static readonly string FennoLinGotToWebsiteForUpgrade = "Please go to https://vendor.example/update";
+        public static readonly string FennoLinGoToWebsiteForKey = "Please go to www.product.example to get your activation key";
+        public static readonly string FennoLinGoToWebsiteForUpgrade = "Please go to https://vendor.example/update";
 
         /// <summary>
         /// Boolean indicating if the advanced tools report repair functionality is available.

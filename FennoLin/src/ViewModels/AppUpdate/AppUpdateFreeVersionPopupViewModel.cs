@@ -17,7 +17,7 @@ namespace FennoLin.ViewModels.AppUpdate
         public AppUpdateFreeVersionPopupViewModel()
         {
             UpdateCommand = new DelegateCommand(() =>
-                ProcessUtils.StartDefaultBrowser(Constants.UPGRADE_URL + "?src=" + UrlSource, Constants.FennoLinGotToWebsiteForUpgrade, true));
+                ProcessUtils.StartDefaultBrowser(Constants.UPGRADE_URL + "?src=" + UrlSource, Constants.FennoLinGoToWebsiteForUpgrade, true));
         }
 
         public string UrlSource
